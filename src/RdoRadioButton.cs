@@ -1,0 +1,54 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Brisalin.WinForm.Controls
+{
+    [ToolboxBitmap(typeof(RadioButton))]
+    public class RdoRadioButton : RadioButton, IDKControl, IAsyncControl
+    {
+        private bool _asyncBeginStatus;
+        private bool _asyncBeginFocused;
+
+        public RdoRadioButton()
+            : base()
+        {
+            base.AutoSize = true;
+            base.BackColor = Color.Transparent;
+        }
+
+        #region IDKControl
+        [DefaultValue(true)]
+        public override bool AutoSize { get { return base.AutoSize; } set { base.AutoSize = value; } }
+        [DefaultValue(typeof(Color), "Transparent")]
+        public override Color BackColor { get { return base.BackColor; } set { base.BackColor = value; } }
+        #endregion
+
+        #region IAsyncControl
+        /// <summary>
+        /// Same save-disable-restore pattern as BtnButton: BeginAsync stores Enabled and focus,
+        /// EndAsync puts both back.
+        /// </summary>
+        public virtual void BeginAsync(ref bool doFocus)
+        {
+            _asyncBeginFocused = false; // 重复触发异步的情况
+            if (doFocus && this.Focused) // 设置了“doFocus = true”
+            {
+                _asyncBeginFocused = true;
+                doFocus = false; // doFocus设置为False，避免进入时异步方法获取了焦点
+            }
+            // 保存异步时间按钮开始前是否可用状态，结束后设置为开始时的状态，并设置Enable为False
+            _asyncBeginStatus = this.Enabled;
+            this.Enabled = false;
+        }
+
+        public virtual void EndAsync()
+        {
+            this.Enabled = _asyncBeginStatus;
+            // Focus returns only if the button held it when BeginAsync asked for focus.
+            if (_asyncBeginFocused)
+                this.Focus();
+        }
+        #endregion
+    }
+}
