@@ -44,7 +44,7 @@ namespace Brisalin.WinForm.Controls
         {
             // Priority order is error, then required-field alert, then focus, then hover; DKC_0001
             // never produces the error border.
-            if (dv.InputErrorAlert != InputErrorAlert.NONE && dv.HasError && dv.ErrorCode != ControlErrorCode.DKC_0001)
+            if (dv.InputErrorAlert != InputErrorAlert.None && dv.HasError && dv.ErrorCode != ControlErrorCode.DKC_0001)
             {
                 // In Validated mode the error border is hidden while the control has input focus
                 // and shows once focus has left.

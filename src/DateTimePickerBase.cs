@@ -631,7 +631,7 @@ namespace Brisalin.WinForm.Controls
                     // The delegate is kept in a local until the call returns, so it is not
                     // collected while native code is calling it.
                     EnumChildrenCallback childProc = new EnumChildrenCallback(ec.enumChildren);
-                    EnumChildWindows(new HandleRef(this, this.Handle), childProc, Utilities.WindowsAPI.NullHandleRef);
+                    EnumChildWindows(new HandleRef(this, this.Handle), childProc, Brisalin.Utilities.WindowsAPI.NullHandleRef);
                     if (ec.hwndFound != IntPtr.Zero)
                     {
                         var childWnd = new ChildNativeWindow(this, "UpDown");
@@ -997,8 +997,8 @@ namespace Brisalin.WinForm.Controls
                 this._errorCode = code;
                 // The description of the error code is used as a format string, with the item name
                 // as {0}.
-                if (args != null && args.Length > 0) this._errorMessage = String.Format(Utilities.EnumEx.GetDescription(this._errorCode, true), args);
-                else this._errorMessage = Utilities.EnumEx.GetDescription(this._errorCode, true);
+                if (args != null && args.Length > 0) this._errorMessage = String.Format(Brisalin.Utilities.EnumEx.GetDescription(this._errorCode, true), args);
+                else this._errorMessage = Brisalin.Utilities.EnumEx.GetDescription(this._errorCode, true);
                 this.OnHasErrorChanged(EventArgs.Empty);
                 this.InvalidateBorder();
             }

@@ -364,9 +364,9 @@ namespace Brisalin.WinForm.Controls
                 return;
             }
 
-            // Off disables range enforcement; a missing control or empty value leaves nothing to
+            // None disables range enforcement; a missing control or empty value leaves nothing to
             // compare.
-            if (_autoCheck == DateTimeRangeAutoCheck.Off || _beginDateTime == null || _beginDateTime.Value == null || _endDateTime == null || _endDateTime.Value == null || _isSetting)
+            if (_autoCheck == DateTimeRangeAutoCheck.None || _beginDateTime == null || _beginDateTime.Value == null || _endDateTime == null || _endDateTime.Value == null || _isSetting)
             {
                 return;
             }

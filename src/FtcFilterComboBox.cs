@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Data;
+using static Brisalin.Utilities.Win32WndMessage;
 
 namespace Brisalin.WinForm.Controls
 {

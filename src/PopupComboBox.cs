@@ -5,6 +5,7 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using System.ComponentModel.Design;
 using System.Security.Permissions;
+using static Brisalin.Utilities.Win32WndMessage;
 
 namespace Brisalin.WinForm.Controls
 {

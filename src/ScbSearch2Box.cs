@@ -1,7 +1,3 @@
-using Brisalin.WinForm.Base;
-using Brisalin.WinForm.Base.Logic;
-using Brisalin.WinForm.Base.Module;
-using Brisalin.WinForm.Base.WF;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -136,7 +132,7 @@ namespace Brisalin.WinForm.Controls {
         #endregion
 
         #region ==构造函数==
-        private ScbSearch2Box(bool isInitControls = true)
+        public ScbSearch2Box(bool isInitControls = true)
             : base(false) {
             InitializeComponent();
             if (isInitControls) {

@@ -5,7 +5,7 @@ using System.Data;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
-using Brisalin.WinForm.Utilities;
+using Brisalin.Utilities;
 
 namespace Brisalin.WinForm.Controls
 {

@@ -3,6 +3,7 @@ using System;
 using System.Windows.Forms;
 using System.ComponentModel.Design;
 using System.Drawing;
+using System.ComponentModel;
 using System.Windows.Forms.Design;
 #endregion
 
@@ -34,6 +35,38 @@ namespace Brisalin.WinForm.Controls
 
         public TvwTreeView()
         {
+        }
+
+        /// <summary>
+        /// 获取或设置节点展开时的图标列表ID。
+        /// </summary>
+        [DefaultValue(-1), TypeConverter(typeof(NoneExcludedImageIndexConverter))]
+        public int ExpandImageIndex
+        {
+            get { return this._expandImageIndex; }
+            set { this._expandImageIndex = value; SetImageIndex(); }
+        }
+
+        /// <summary>
+        /// 获取或设置节点展开且被选中时的图标列表ID。
+        /// </summary>
+        [DefaultValue(-1), TypeConverter(typeof(NoneExcludedImageIndexConverter))]
+        public int ExpandSelectedImageIndex
+        {
+            get { return this._expandSelectedImageIndex; }
+            set { this._expandSelectedImageIndex = value; SetImageIndex(); }
+        }
+
+        protected override void OnAfterExpand(TreeViewEventArgs e)
+        {
+            SetImageIndex(e.Node);
+            base.OnAfterExpand(e);
+        }
+
+        protected override void OnAfterCollapse(TreeViewEventArgs e)
+        {
+            SetImageIndex(e.Node);
+            base.OnAfterCollapse(e);
         }
 
         /// <summary>
