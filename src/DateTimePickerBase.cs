@@ -961,15 +961,14 @@ namespace Brisalin.WinForm.Controls
         /// </summary>
         public virtual bool ValidateData()
         {
-            // Returns true when there is an error, which is the reverse of the usual pass or fail
-            // result; an empty control that must be filled is the only error found here.
+            // An empty control that must be filled is the only error found here.
             if (this._mustInput && this._nullValue)
             {
                 this.SetError(true, ControlErrorCode.DKC_0001, this._itemName);
-                return true;
+                return false;
             }
             this.ClearError();
-            return false;
+            return true;
         }
 
         /// <summary>

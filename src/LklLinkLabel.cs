@@ -26,17 +26,20 @@ namespace Brisalin.WinForm.Controls
 
         #region IAsyncControl 成员
 
+        private bool _asyncBeginStatus;
+
         /// <summary>
-        /// Disables the control but leaves doFocus untouched; EndAsync does not re-enable, so the
-        /// caller must.
+        /// Disables the control but leaves doFocus untouched; EndAsync restores the enabled state.
         /// </summary>
         public virtual void BeginAsync(ref bool doFocus)
         {
+            _asyncBeginStatus = this.Enabled;
             this.Enabled = false;
         }
 
         public virtual void EndAsync()
         {
+            this.Enabled = _asyncBeginStatus;
         }
 
         #endregion

@@ -892,7 +892,7 @@ namespace Brisalin.WinForm.Controls
             if (_mustInput && text.Length == 0)
             {
                 SetError(true, ControlErrorCode.DKC_0001, _itemName);
-                return true;
+                return false;
             }
 
             // Minimum length is not checked on empty text; emptiness is left to the required
@@ -900,7 +900,7 @@ namespace Brisalin.WinForm.Controls
             if (_minLength > 0 && text.Length > 0 && _minLength > text.Length)
             {
                 SetError(true, ControlErrorCode.DKC_0002, _itemName, _minLength);
-                return true;
+                return false;
             }
 
             // The pattern is only tested on non-empty text, and a null or empty pattern disables
@@ -909,10 +909,10 @@ namespace Brisalin.WinForm.Controls
                 _regular != null && _regular.Length > 0 && !Regex.IsMatch(text, _regular))
             {
                 SetError(true, ControlErrorCode.DKC_0004, _itemName);
-                return true;
+                return false;
             }
             ClearError();
-            return false;
+            return true;
         }
         /// <summary>
         /// 清除输入值。
