@@ -586,7 +586,12 @@ namespace Brisalin.WinForm.Controls
         /// <param name="e">一个 TextPasteEventArgs，它包含事件数据。</param>
         protected virtual void OnPaste(TextPasteEventArgs e)
         {
+            if (TextPaste != null) TextPaste(this, e);
         }
+        /// <summary>
+        /// 在粘贴字符之前发生，可通过设置 Cancel 取消粘贴。
+        /// </summary>
+        public event TextPasteEventHandler TextPaste;
 
         /// <summary>
         /// 引发 KeyPress 事件。

@@ -462,7 +462,12 @@ namespace Brisalin.WinForm.Controls
         /// </summary>
         protected virtual void OnPaste(TextPasteEventArgs e)
         {
+            if (TextPaste != null) TextPaste(this, e);
         }
+        /// <summary>
+        /// 在粘贴字符之前发生，可通过设置 Cancel 取消粘贴。
+        /// </summary>
+        public event TextPasteEventHandler TextPaste;
 
         #region 事件处理
         protected override void OnKeyPress(KeyPressEventArgs e)

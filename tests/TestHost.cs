@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -6,10 +8,13 @@ using Xunit;
 namespace Brisalin.WinForm.Controls.Tests
 {
     /// <summary>
-    /// Puts controls on a shown form, as a program using the library would.
+    /// Puts controls on a shown form, as a program using the library would, and hands them the
+    /// window messages a user's typing and pasting produce.
     /// </summary>
     internal static class TestHost
     {
+        public const int WM_KEYDOWN = 0x0100, WM_CHAR = 0x0102, WM_PASTE = 0x0302;
+
         public static Form Show(params Control[] controls)
         {
             var form = new Form();
@@ -17,6 +22,44 @@ namespace Brisalin.WinForm.Controls.Tests
             form.Show();
             Application.DoEvents();
             return form;
+        }
+
+        public static void Send(Control control, int msg, int wParam = 0)
+        {
+            var m = Message.Create(control.Handle, msg, (IntPtr)wParam, IntPtr.Zero);
+            typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(control, new object[] { m });
+            Application.DoEvents();
+        }
+
+        public static void Type(Control control, string text)
+        {
+            control.Focus();
+            foreach (char c in text)
+                Send(control, WM_CHAR, c);
+        }
+
+        public static void Paste(Control control, string text)
+        {
+            Clipboard.SetText(text);
+            control.Focus();
+            Send(control, WM_PASTE);
+        }
+
+        /// <summary>
+        /// Moves focus away, so the control is left and validated.
+        /// </summary>
+        public static void Leave(Control control)
+        {
+            foreach (Control other in control.FindForm().Controls)
+            {
+                if (other != control && other.CanFocus)
+                {
+                    other.Focus();
+                    break;
+                }
+            }
+            Application.DoEvents();
         }
     }
 }
