@@ -95,8 +95,7 @@ namespace Brisalin.WinForm.Controls.Tests
             var picker = new DtpDateTime { ShowUpDown = true, Value = Moment };
             using (TestHost.Show(picker))
             {
-                picker.Refresh();
-                Application.DoEvents();
+                TestHost.Send(picker, 0x000F);
                 Assert.Equal(Moment, picker.Value);
             }
         }
