@@ -167,8 +167,11 @@ namespace Brisalin.WinForm.Controls.Tests
                 bound.DataSource = Fruits();
                 TestHost.Type(bound.FilterTextBox, "an");
                 Assert.Equal(1, bound.Items.Count);
-                bound.FilterText = "%";
-                Assert.Equal(0, bound.Items.Count);
+                foreach (string literal in new[] { "%", "*", "[", "]", "'" })
+                {
+                    bound.FilterText = literal;
+                    Assert.Equal(0, bound.Items.Count);
+                }
                 bound.FilterText = null;
                 Assert.Equal(3, bound.Items.Count);
 

@@ -1,0 +1,103 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Brisalin.WinForm.Controls.Tests
+{
+    public class PopupComboTests
+    {
+        private const int WM_LBUTTONDOWN = 0x0201;
+
+        private static DataTable Fruits()
+        {
+            var table = new DataTable();
+            table.Columns.Add("CODE");
+            table.Columns.Add("NAME");
+            table.Rows.Add("A", "Apple");
+            table.Rows.Add("B", "Banana");
+            table.Rows.Add("C", "Cherry");
+            return table;
+        }
+
+        private static void TypeIntoEdit(CmbComboBox combo, string text)
+        {
+            foreach (char c in text)
+            {
+                var m = Message.Create(combo.Handle, TestHost.WM_CHAR, (IntPtr)c, IntPtr.Zero);
+                combo.ChildWndProc(null, ref m);
+                Application.DoEvents();
+            }
+        }
+
+        private static void PressKey(Control control, Keys key)
+        {
+            TestHost.Send(control, TestHost.WM_KEYDOWN, (int)key);
+        }
+
+        [Fact]
+        public void CheckedComboOpensOnClickAndShowsCheckedTexts()
+        {
+            var combo = new CkcCheckedComboBox { DisplayMember = "NAME", ValueMember = "CODE", CDItemName = "Fruit" };
+            using (TestHost.Show(combo))
+            {
+                combo.DataSource = Fruits();
+                combo.MustInput = true;
+                Assert.False(combo.ValidateData());
+                TestHost.Send(combo, WM_LBUTTONDOWN);
+                Assert.True(combo.DropDownControl.Visible);
+
+                var list = (CalCheckAllListBox)combo.DropDownControl;
+                list.SetItemChecked(0, true);
+                list.SetItemChecked(2, true);
+                Assert.Equal("Apple, Cherry", combo.Text);
+                Assert.False(combo.HasError);
+                Assert.Equal(new object[] { "A", "C" }, combo.CheckedValues);
+
+                TestHost.Send(combo, WM_LBUTTONDOWN);
+                Assert.False(combo.DropDownControl.Visible);
+            }
+        }
+
+        [Fact]
+        public void FilterComboTakesTheFilteredItemOnEnter()
+        {
+            var combo = new FtcFilterComboBox { DisplayMember = "NAME", ValueMember = "CODE" };
+            using (TestHost.Show(combo))
+            {
+                combo.DataSource = Fruits();
+                var list = (FtlFilterListBox)combo.DropDownControl;
+                TypeIntoEdit(combo, "an");
+                Assert.True(list.Visible);
+                Assert.Equal("an", list.FilterText);
+                Assert.Equal(1, list.Items.Count);
+                list.SelectedIndex = 0;
+                PressKey(list.FilterTextBox, Keys.Enter);
+                Assert.False(list.Visible);
+                Assert.Equal("B", combo.SelectedValue);
+                Assert.Equal("Banana", combo.Text);
+            }
+        }
+
+        [Fact]
+        public void FilterComboKeepsTypedTextOrCancels()
+        {
+            var combo = new FtcFilterComboBox { AllowCustomerInput = true };
+            using (TestHost.Show(combo))
+            {
+                combo.Items.AddRange(new object[] { "one", "two" });
+                var list = (FtlFilterListBox)combo.DropDownControl;
+                TypeIntoEdit(combo, "xy");
+                Assert.Equal(0, list.Items.Count);
+                PressKey(list.FilterTextBox, Keys.Enter);
+                Assert.Equal("xy", combo.Text);
+
+                combo.SelectedIndex = 1;
+                TypeIntoEdit(combo, "o");
+                PressKey(list.FilterTextBox, Keys.Escape);
+                Assert.False(list.Visible);
+                Assert.Equal("two", combo.Text);
+            }
+        }
+    }
+}
