@@ -5,6 +5,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Brisalin.IBOSS.PRD.Basics.BaseControls;
 using Brisalin.IBOSS.PRD.Basics.Library;
+using Brisalin.WinForm.Utilities;
 using Xunit;
 
 namespace Brisalin.WinForm.Controls.Tests
@@ -122,6 +123,7 @@ namespace Brisalin.WinForm.Controls.Tests
         public void DirtyCloseAsksAndSaves()
         {
             var form = new EditForm { DirtyAnswer = DialogResult.Cancel };
+            FormFactory.Forms.Add(form);
             form.Show();
             form.Dirty = true;
             form.Close();
@@ -131,6 +133,7 @@ namespace Brisalin.WinForm.Controls.Tests
             Assert.True(form.IsDisposed);
             Assert.Equal(1, form.Saved);
             Assert.Equal(DialogResult.OK, form.DialogResult);
+            Assert.DoesNotContain(form, FormFactory.Forms);
         }
 
         [Fact]

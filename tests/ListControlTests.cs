@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using System.Windows.Forms;
 using Xunit;
 
@@ -7,17 +6,6 @@ namespace Brisalin.WinForm.Controls.Tests
 {
     public class ListControlTests
     {
-        private static DataTable Fruits()
-        {
-            var table = new DataTable();
-            table.Columns.Add("CODE");
-            table.Columns.Add("NAME");
-            table.Rows.Add("A", "Apple");
-            table.Rows.Add("B", "Banana");
-            table.Rows.Add("C", "Cherry");
-            return table;
-        }
-
         [Fact]
         public void ListBoxBoundAndUnbound()
         {
@@ -25,7 +13,7 @@ namespace Brisalin.WinForm.Controls.Tests
             var plain = new LstListBox();
             using (TestHost.Show(list, plain))
             {
-                list.DataSource = Fruits();
+                list.DataSource = TestHost.Fruits();
                 Assert.Equal(4, list.Items.Count);
                 Assert.Equal(DBNull.Value, list.GetItemValue(list.Items[0]));
 
@@ -69,7 +57,7 @@ namespace Brisalin.WinForm.Controls.Tests
             var plain = new CmbComboBox { CanClearSelect = true };
             using (TestHost.Show(combo, plain))
             {
-                combo.DataSource = Fruits();
+                combo.DataSource = TestHost.Fruits();
                 Assert.Equal(4, combo.Items.Count);
                 combo.InitValue("Durian", "D", -2);
                 Assert.Equal(4, combo.SelectedIndex);
@@ -111,7 +99,7 @@ namespace Brisalin.WinForm.Controls.Tests
             var list = new CklCheckedListBox { DisplayMember = "NAME", ValueMember = "CODE" };
             using (TestHost.Show(list))
             {
-                list.DataSource = Fruits();
+                list.DataSource = TestHost.Fruits();
                 int raised = 0;
                 list.ItemChecked += (s, e) => raised++;
                 list.SetItemChecked(0, true);
@@ -136,7 +124,7 @@ namespace Brisalin.WinForm.Controls.Tests
             var list = new CalCheckAllListBox { DisplayMember = "NAME", ValueMember = "CODE", ThreeState = true };
             using (TestHost.Show(list))
             {
-                list.DataSource = Fruits();
+                list.DataSource = TestHost.Fruits();
                 list.SetAllItemsChecked(true);
                 Assert.Equal(3, list.CheckedItems.Count);
                 list.SetItemChecked(1, false);
@@ -164,7 +152,7 @@ namespace Brisalin.WinForm.Controls.Tests
             var plain = new FtlFilterListBox();
             using (TestHost.Show(bound, plain))
             {
-                bound.DataSource = Fruits();
+                bound.DataSource = TestHost.Fruits();
                 TestHost.Type(bound.FilterTextBox, "an");
                 Assert.Equal(1, bound.Items.Count);
                 foreach (string literal in new[] { "%", "*", "[", "]", "'" })

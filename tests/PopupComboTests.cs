@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using System.Windows.Forms;
 using Xunit;
 
@@ -8,17 +7,6 @@ namespace Brisalin.WinForm.Controls.Tests
     public class PopupComboTests
     {
         private const int WM_LBUTTONDOWN = 0x0201;
-
-        private static DataTable Fruits()
-        {
-            var table = new DataTable();
-            table.Columns.Add("CODE");
-            table.Columns.Add("NAME");
-            table.Rows.Add("A", "Apple");
-            table.Rows.Add("B", "Banana");
-            table.Rows.Add("C", "Cherry");
-            return table;
-        }
 
         private static void TypeIntoEdit(CmbComboBox combo, string text)
         {
@@ -41,7 +29,7 @@ namespace Brisalin.WinForm.Controls.Tests
             var combo = new CkcCheckedComboBox { DisplayMember = "NAME", ValueMember = "CODE", CDItemName = "Fruit" };
             using (TestHost.Show(combo))
             {
-                combo.DataSource = Fruits();
+                combo.DataSource = TestHost.Fruits();
                 combo.MustInput = true;
                 Assert.False(combo.ValidateData());
                 TestHost.Send(combo, WM_LBUTTONDOWN);
@@ -65,7 +53,7 @@ namespace Brisalin.WinForm.Controls.Tests
             var combo = new FtcFilterComboBox { DisplayMember = "NAME", ValueMember = "CODE" };
             using (TestHost.Show(combo))
             {
-                combo.DataSource = Fruits();
+                combo.DataSource = TestHost.Fruits();
                 var list = (FtlFilterListBox)combo.DropDownControl;
                 TypeIntoEdit(combo, "an");
                 Assert.True(list.Visible);

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -14,6 +15,17 @@ namespace Brisalin.WinForm.Controls.Tests
     internal static class TestHost
     {
         public const int WM_KEYDOWN = 0x0100, WM_CHAR = 0x0102, WM_PASTE = 0x0302;
+
+        public static DataTable Fruits()
+        {
+            var table = new DataTable();
+            table.Columns.Add("CODE");
+            table.Columns.Add("NAME");
+            table.Rows.Add("A", "Apple");
+            table.Rows.Add("B", "Banana");
+            table.Rows.Add("C", "Cherry");
+            return table;
+        }
 
         public static Form Show(params Control[] controls)
         {
