@@ -56,7 +56,6 @@ namespace Brisalin.WinForm.Controls
         {
             _lblCommunicate.Text = _communicate ? "通讯中..." : string.Empty;
             _lblCommTimes.Text = "通讯次数：" + _commTimes;
-            this.UseWaitCursor = _communicate;
         }
     }
 }
