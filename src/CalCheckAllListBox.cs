@@ -1973,7 +1973,7 @@ namespace Brisalin.WinForm.Controls
 		public string CDItemName
 		{
 			get { return _itemName; }
-			set { _itemName = value; }
+			set { _itemName = value; cklItem.CDItemName = value; }
 		}
 
 		/// <summary>

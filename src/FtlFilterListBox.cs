@@ -1516,6 +1516,7 @@ namespace Brisalin.WinForm.Controls
             set
             {
                 this._itemName = value;
+                this.lstItem.CDItemName = value;
             }
         }
         /// <summary>

@@ -150,6 +150,7 @@ namespace Brisalin.WinForm.Controls {
 		/// 打开查询窗体
 		/// </summary>
 		public override void ShowSearchForm() {
+			if(SearchForm == null) { return; }
 			// Conditions are passed to the lookup window only for single select; with several
 			// picked, the boxes hold joined display text, not search terms.
 			if(MultiSelect == false) {

@@ -1369,6 +1369,8 @@ namespace Brisalin.WinForm.Controls
             // ValueFrom as UserInput.
             _initText = text;
             _initValue = value;
+            _checkedData = null;
+            _searchedPKMember = 0;
             txtCondition1.Text = text;
             _valueFrom = SearchBoxValueFrom.InitValue;
         }

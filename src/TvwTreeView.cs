@@ -129,6 +129,7 @@ namespace Brisalin.WinForm.Controls
         /// </summary>
         public virtual void BeginAsync(ref Boolean doFocus)
         {
+            this._asyncBeginFocused = false;
             if(doFocus && this.Focused)
             {
                 this._asyncBeginFocused = true;
@@ -141,8 +142,8 @@ namespace Brisalin.WinForm.Controls
         }
 
         /// <summary>
-        /// Restores the state saved by BeginAsync. The focus flag is never reset here, so a tree
-        /// that once held focus refocuses after every later async run.
+        /// Restores the state saved by BeginAsync, and refocuses only if the tree held focus at the
+        /// start.
         /// </summary>
         public virtual void EndAsync()
         {

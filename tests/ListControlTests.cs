@@ -142,6 +142,10 @@ namespace Brisalin.WinForm.Controls.Tests
                 Assert.Equal(new object[] { "A", "C" }, list.CheckedValues);
                 list.CheckedState = CheckState.Unchecked;
                 Assert.Empty(list.CheckedItems);
+
+                var sizes = new CalCheckAllListBox { CDItemName = "Sizes", MustInput = true };
+                sizes.ValidateData();
+                Assert.Equal("Sizes必须输入。", sizes.ErrorMessage);
             }
         }
 
@@ -168,6 +172,10 @@ namespace Brisalin.WinForm.Controls.Tests
                 Assert.Equal(2, plain.Items.Count);
                 plain.FilterText = "";
                 Assert.Equal(3, plain.Items.Count);
+
+                var colours = new FtlFilterListBox { CDItemName = "Colour", MustInput = true };
+                colours.ValidateData();
+                Assert.Equal("Colour必须输入。", colours.ErrorMessage);
             }
         }
 

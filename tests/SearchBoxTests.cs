@@ -107,6 +107,8 @@ namespace Brisalin.WinForm.Controls.Tests
                 form.Pick(DialogResult.OK, Rows("C1", "C2"));
                 Assert.Equal("C1, C2", box.Condition.Text);
                 Assert.Equal(new object[] { "Name C1", "Name C2" }, box.CheckedValues);
+                box.InitValue("M02", "Kaneko Mori");
+                Assert.Equal("Kaneko Mori", box.SearchedValue);
 
                 form.Pick(DialogResult.OK, Rows());
                 Assert.Equal("", box.Condition.Text);
@@ -163,6 +165,7 @@ namespace Brisalin.WinForm.Controls.Tests
                 box.Text2 = "n";
                 box.ShowSearchForm();
                 Assert.Equal(new object[] { "c", "n" }, form.Conditions);
+                Assert.Null(Record.Exception(() => new ScbSearch2Box().ShowSearchForm()));
                 form.Pick(DialogResult.OK, Rows("C3"));
                 Assert.Equal("Name C3", box.Text2);
                 Assert.Equal("Name C3", box.SearchedText2);

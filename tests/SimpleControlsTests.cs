@@ -34,13 +34,19 @@ namespace Brisalin.WinForm.Controls.Tests
             var tree = new TvwTreeView();
             using (TestHost.Show(check, radio, link, tree))
             {
-                bool doFocus = false;
+                tree.Focus();
+                bool doFocus = true;
+                tree.BeginAsync(ref doFocus);
+                tree.EndAsync();
+                check.Focus();
+                doFocus = true;
                 foreach (IAsyncControl control in new IAsyncControl[] { check, radio, link, tree })
                     control.BeginAsync(ref doFocus);
                 Assert.False(check.Enabled || radio.Enabled || link.Enabled || tree.Enabled);
                 foreach (IAsyncControl control in new IAsyncControl[] { check, radio, link, tree })
                     control.EndAsync();
                 Assert.True(check.Enabled && link.Enabled && tree.Enabled);
+                Assert.True(check.Focused);
                 Assert.False(radio.Enabled);
             }
         }
