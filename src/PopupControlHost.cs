@@ -47,6 +47,7 @@ namespace Brisalin.WinForm.Controls
                 {
                     _host = new ToolStripControlHost(value) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty };
                     this.Items.Add(_host);
+                    this.Size = value.Size;
                     SetContentSize();
                 }
             }

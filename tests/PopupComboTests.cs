@@ -36,6 +36,7 @@ namespace Brisalin.WinForm.Controls.Tests
                 Assert.True(combo.DropDownControl.Visible);
 
                 var list = (CalCheckAllListBox)combo.DropDownControl;
+                Assert.Equal(new CalCheckAllListBox().Height, list.Height);
                 list.SetItemChecked(0, true);
                 list.SetItemChecked(2, true);
                 Assert.Equal("Apple, Cherry", combo.Text);
@@ -57,6 +58,7 @@ namespace Brisalin.WinForm.Controls.Tests
                 var list = (FtlFilterListBox)combo.DropDownControl;
                 TypeIntoEdit(combo, "an");
                 Assert.True(list.Visible);
+                Assert.Equal(new FtlFilterListBox().Height, list.Height);
                 Assert.Equal("an", list.FilterText);
                 Assert.Equal(1, list.Items.Count);
                 list.SelectedIndex = 0;
