@@ -566,17 +566,13 @@ namespace Brisalin.WinForm.Controls
             // _isSettingText marks changes the control made itself. It is cleared before raising
             // TextChanged, so a handler that sets Text is reformatted again. Any other change,
             // such as direct base input or Undo, is run through SetTextValue to filter and
-            // reformat it.
-            if (_isSettingText)
+            // reformat it, which keeps Text numeric whatever the source; when that leaves the text
+            // as it is, TextChanged is raised here.
+            if (_isSettingText || !SetTextValue())
             {
                 _isSettingText = false;
                 base.OnTextChanged(EventArgs.Empty);
                 ValidateData();
-            }
-            else
-            {
-                // Refiltering outside changes keeps Text numeric whatever the source.
-                SetTextValue();
             }
         }
 
@@ -643,7 +639,8 @@ namespace Brisalin.WinForm.Controls
         {
             base.OnKeyDown(e);
 
-            if (e.Handled)
+            // A read-only or disabled box is left to the native control, as in OnKeyPress.
+            if (e.Handled || !Enabled || ReadOnly)
             { return; }
 
             if (e.KeyCode != Keys.Back && e.KeyCode != Keys.Delete)
@@ -846,10 +843,10 @@ namespace Brisalin.WinForm.Controls
                 case 0x0300://剪切
                     CutChars();
                     break;
-                // WM_CHAR with the character code 18 also runs CutChars before the base
+                // WM_CHAR with the character code 24 (Ctrl+X) also runs CutChars before the base
                 // processing.
                 case 0x0102:
-                    if (m.WParam.ToInt32() == 18)
+                    if (m.WParam.ToInt32() == 24)
                     {
                         CutChars();
                     }
@@ -1195,23 +1192,23 @@ namespace Brisalin.WinForm.Controls
         #endregion
         #region 控制数字输入
 
-        private void SetTextValue()
+        private bool SetTextValue()
         {
-            SetTextValue(base.Text);
+            return SetTextValue(base.Text);
         }
 
         /// <summary>
         /// Full normalisation: filter characters, parse, clamp, format, then write the result only
         /// if it differs.
         /// </summary>
-        private void SetTextValue(string text)
+        private bool SetTextValue(string text)
         {
             text = RejectChars(ref text, string.Empty, 0, 0);
             text = FormatText(text);
-            SetText(text);
+            return SetText(text);
         }
 
-        private void SetText(string text)
+        private bool SetText(string text)
         {
             if (base.Text != text)
             {
@@ -1220,7 +1217,9 @@ namespace Brisalin.WinForm.Controls
                 _isSettingText = true;
                 base.Text = text;
                 _isSettingText = false;
+                return true;
             }
+            return false;
         }
 
         /// <summary>
@@ -2071,6 +2070,12 @@ namespace Brisalin.WinForm.Controls
                 {
                     text = text.TrimEnd('0');
                 }
+                else
+                {
+                    // "123." re-renders as "123": every digit is an integer digit and no decimal
+                    // is counted.
+                    point = text.Length;
+                }
                 if (_number.X > 0 && (_limitInputKind & LimitInputKind.Integer) == LimitInputKind.Integer)
                 {
                     int i = 0;
@@ -2198,10 +2203,8 @@ namespace Brisalin.WinForm.Controls
                 {
                     if (isNeg) //当允许输入负数或没有输入负号时使用
                     {
-                        // The sign is appended to chars and not prepended. The result, such as
-                        // "5-", then fails to parse, so a typed or pasted number with a sign is
-                        // rejected, while a lone "-" at position 0 is still kept.
-                        chars += '-';
+                        // The sign goes back in front, so "-5" pasted before "3" gives "-53".
+                        chars = '-' + chars;
                     }
                 }
 
@@ -2254,7 +2257,8 @@ namespace Brisalin.WinForm.Controls
                     // Unfocused, it becomes zero, for example "0.00" with Y = 2.
                     if (_entered)
                         return text;
-                    if (_showDecimalPlaces == ShowDigitalKind.Always || _showDecimalPlaces == ShowDigitalKind.NoFocus)
+                    // With Number.Y 0 there is no decimal part, so it is "0" alone.
+                    if (_number.Y > 0 && (_showDecimalPlaces == ShowDigitalKind.Always || _showDecimalPlaces == ShowDigitalKind.NoFocus))
                     {
                         string sb = "0";
                         string d = ".";

@@ -288,8 +288,8 @@ namespace Brisalin.WinForm.Controls
         {
             get { return base.SelectedText; }
             // Assignments are handled like a paste: filtered, cut to the remaining room, and open
-            // to cancellation by OnPaste.
-            set { PasteChars(value); }
+            // to cancellation by OnPaste. An empty string removes the selection.
+            set { if (string.IsNullOrEmpty(value)) base.SelectedText = value; else PasteChars(value); }
         }
         #endregion
         #region IDataVerifiable 成员
@@ -445,10 +445,8 @@ namespace Brisalin.WinForm.Controls
         protected override void OnTextChanged(EventArgs e)
         {
             // An unflagged change, such as one from an IME, is filtered again; if the text then
-            // changes, that nested change raises TextChanged.
-            if (!_isSettingText)
-                SetTextValue();
-            else
+            // changes, that nested change raises TextChanged, and if it stays, it is raised here.
+            if (_isSettingText || !SetTextValue())
             {
                 // Clear the flag before raising, so a handler's own changes are filtered.
                 _isSettingText = false;
@@ -670,22 +668,22 @@ namespace Brisalin.WinForm.Controls
         /// <summary>
         /// 设置文本值。内部使用。
         /// </summary>
-        private void SetTextValue()
+        private bool SetTextValue()
         {
-            SetTextValue(base.Text);
+            return SetTextValue(base.Text);
         }
         /// <summary>
         /// 设置文本值。内部使用。
         /// </summary>
         /// <param name="text"></param>
-        private void SetTextValue(string text)
+        private bool SetTextValue(string text)
         {
             // Order matters: filter first so removed characters do not use up length, then cut to
             // MaxLength, then pad.
             text = RejectChars(text);
             text = LimitLength(text, true);
             text = FormatText(text);
-            SetText(text);
+            return SetText(text);
         }
         /// <summary>
         /// 设置文本值。内部使用。

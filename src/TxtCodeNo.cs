@@ -78,8 +78,7 @@ namespace Brisalin.WinForm.Controls
             {
                 codeNo = codeNo.Substring(codeNo.Length - length, length);
             }
-            // Any brace already in the text breaks String.Format here, since only "{0}" is
-            // inserted as a placeholder.
+            // Braces of the text itself were doubled in codeFormat, so only "{0}" is a placeholder.
             return String.Format(codeFormat, codeNo);
         }
 
@@ -111,9 +110,9 @@ namespace Brisalin.WinForm.Controls
                         length = group.Length;
                         // Text before and after the digits is kept verbatim; only the digit run is
                         // replaced by "{0}".
-                        builder.Append(codeNo.Substring(0, index));
+                        builder.Append(codeNo.Substring(0, index).Replace("{", "{{").Replace("}", "}}"));
                         builder.Append("{0}");
-                        builder.Append(codeNo.Substring(index + length));
+                        builder.Append(codeNo.Substring(index + length).Replace("{", "{{").Replace("}", "}}"));
                         codeFormat = builder.ToString();
                     }
                 }

@@ -19,9 +19,9 @@ namespace Brisalin.WinForm.Controls
         {
             // Lowercase x is typeable but the pattern accepts only uppercase X in the last place.
             this.Rejected = "[^0-9xX]";
-            // Matches only the 18-character form; a 15-character entry allowed by MinLength does
-            // not match this pattern.
-            this.Regular = @"^[1-9]\d{5}[1-9]\d{3}((0\d)|(1[0-2]))(([0|1|2]\d)|3[0-1])\d{3}([0-9]|X)$";
+            // Matches the 18-character form, or the 15-character form with a two-digit year and
+            // no check character.
+            this.Regular = @"^([1-9]\d{5}[1-9]\d{3}((0\d)|(1[0-2]))(([0|1|2]\d)|3[0-1])\d{3}([0-9]|X)|[1-9]\d{7}((0\d)|(1[0-2]))(([0|1|2]\d)|3[0-1])\d{3})$";
             // Max and min lengths bracket the 15 and 18 character forms.
             this.MaxLength = 18;
             this.MinLength = 15;

@@ -44,6 +44,10 @@ namespace Brisalin.WinForm.Controls.Tests
                 box.LimitInputKind = LimitInputKind.Decimal;
                 TestHost.Type(box, "1.234");
                 Assert.Equal("1.23", box.Text);
+                box.ShowDecimalPlaces = ShowDigitalKind.NoFocus;
+                box.Text = "";
+                TestHost.Type(box, "123.4");
+                Assert.Equal("123.4", box.Text);
 
                 box.DataValue = 123456m;
                 Assert.Equal(999.99m, box.DataValue);
@@ -69,6 +73,10 @@ namespace Brisalin.WinForm.Controls.Tests
                 Assert.Equal("", box.Text);
                 box.MinValue = 0;
                 TestHost.Type(box, "600");
+                Assert.Equal("60", box.Text);
+                box.ReadOnly = true;
+                box.Select(2, 0);
+                TestHost.Send(box, TestHost.WM_KEYDOWN, (int)Keys.Back);
                 Assert.Equal("60", box.Text);
             }
         }
@@ -109,8 +117,18 @@ namespace Brisalin.WinForm.Controls.Tests
             Assert.Equal(ControlErrorCode.DKC_0001, box.ErrorCode);
             box.DataValue = 5;
             Assert.True(box.ValidateData());
-            box.ClearValue();
-            Assert.Null(box.DataValue);
+            using (TestHost.Show(box))
+            {
+                box.Focus();
+                box.SelectAll();
+                TestHost.Send(box, TestHost.WM_KEYDOWN, (int)Keys.Back);
+                TestHost.Send(box, TestHost.WM_CHAR, 8);
+                Assert.Equal("", box.Text);
+                Assert.True(box.HasError);
+                box.DataValue = 5;
+                box.ClearValue();
+                Assert.Null(box.DataValue);
+            }
         }
 
         [Fact]

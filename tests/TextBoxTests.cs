@@ -54,6 +54,8 @@ namespace Brisalin.WinForm.Controls.Tests
             box.ClearValue();
             Assert.Equal("", box.Text);
             Assert.Equal(ControlErrorCode.DKC_0001, box.ErrorCode);
+            box.AppendText("abc");
+            Assert.False(box.HasError);
         }
 
         [Fact]
@@ -116,6 +118,8 @@ namespace Brisalin.WinForm.Controls.Tests
             box.Text = "X-999-Y";
             Assert.Equal("X-1000-Y", box.GetNextCodeNo());
             Assert.Equal("X-000-Y", box.GetNextCodeNo(1, true));
+            box.Text = "{A}007";
+            Assert.Equal("{A}008", box.GetNextCodeNo());
             box.Text = "ABC";
             Assert.Null(box.GetNextCodeNo());
         }
