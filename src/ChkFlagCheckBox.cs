@@ -168,8 +168,9 @@ namespace Brisalin.WinForm.Controls
                         chkNo.Checked = false;
                         break;
                     case FlagCheckBoxChecked.No:
-                        chkYes.Checked = false;
+                        // No is ticked first, so with MustInput the boxes are never both empty.
                         chkNo.Checked = true;
+                        chkYes.Checked = false;
                         break;
                     // This covers None and any unlisted value. With MustInput on, both boxes are
                     // ticked instead of cleared, so ClearValue never leaves the control empty.

@@ -229,10 +229,11 @@ namespace Brisalin.WinForm.Controls
             get
             {
                 if (this._nullValue) return string.Empty;
-                if (this.Focused)
+                if (this.Focused && !this._isDropDown)
                 {
                     // Moving the caret right then left makes the native control commit a
                     // half-typed field, so base.Value reflects what the user has keyed in so far.
+                    // It is skipped while the calendar is open, as in Text.
                     SendKeys.SendWait("{RIGHT}");
                     SendKeys.SendWait("{LEFT}");
                 }

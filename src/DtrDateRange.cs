@@ -29,9 +29,9 @@ namespace Brisalin.WinForm.Controls
         private bool _isSetting;
         private DateTimeRangeAutoCheck _autoCheck = DateTimeRangeAutoCheck.OnValidated;
         /// <summary>
-        /// Always true and never cleared in the code shown, so CheckRange returns at once.
+        /// While set, CheckRange returns at once. It starts cleared, so the setters apply the range.
         /// </summary>
-        private bool _notCheckRange = true;
+        private bool _notCheckRange = false;
 
         #endregion
         #region 公共属性

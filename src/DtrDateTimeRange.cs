@@ -16,7 +16,7 @@ namespace Brisalin.WinForm.Controls
         private DateTimeRangeUnit _rangeUnit;
         private int _maxTimeSpan;
         private DateTimeRangeAutoCheck _autoCheck = DateTimeRangeAutoCheck.OnValidated;
-        private bool _notCheckRange = true;
+        private bool _notCheckRange = false;
 
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace Brisalin.WinForm.Controls
         private TimeRangeUnit _rangeUnit = TimeRangeUnit.Hour;
         private int _maxTimeSpan;
         private DateTimeRangeAutoCheck _autoCheck = DateTimeRangeAutoCheck.OnValidated;
-        private bool _notCheckRange = true;
+        private bool _notCheckRange = false;
 
         /// <summary>
         /// 构造函数

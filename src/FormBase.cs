@@ -427,7 +427,11 @@ namespace Brisalin.WinForm.Controls
             this.txtFoucs.Focus();
             Boolean result = false;
             result = this.CheckInputData();
-            if (!result) return result;
+            if (!result)
+            {
+                control.Focus();
+                return result;
+            }
             result = this.SetDataToOther();
             if (!result) 
             {

@@ -241,6 +241,10 @@ namespace Brisalin.WinForm.Controls
             this._expandinglHeight = this.Height;
             this._collapsedHeight = this.FontHeight + 3;
             this.Height = this._collapsedHeight;
+            // Shift distance for following controls. For example, 200 expanded and 15 collapsed
+            // moves them up 185 pixels. Expand reuses this value, so it is kept even when nothing
+            // is moved here.
+            _adjustHeight = this._expandinglHeight - this._collapsedHeight;
             if (!this.CollapseLinked)
             {
                 return;
@@ -249,9 +253,6 @@ namespace Brisalin.WinForm.Controls
             {
                 return;
             }
-            // Shift distance for following controls. For example, 200 expanded and 15 collapsed
-            // moves them up 185 pixels. Expand reuses this value, so the two must stay paired.
-            _adjustHeight = this._expandinglHeight - this._collapsedHeight;
             foreach (Control c in this.Parent.Controls)
             {
                 // Only visible siblings that start at or below the old bottom edge and overlap

@@ -12,6 +12,7 @@ namespace Brisalin.WinForm.Controls
         {
             // The DefaultValue attributes below match these constructor settings so unchanged
             // values stay out of designer code.
+            base.AutoSize = true;
             base.BackColor = Color.Transparent;
         }
         #endregion

@@ -250,7 +250,7 @@ namespace Brisalin.WinForm.Controls
         /// <summary>
         /// 获取或设置查询的数据集。
         /// </summary>
-        [DefaultValue("设置或获取选定的数据")]
+        [DefaultValue(null), Description("设置或获取选定的数据")]
         public virtual DataTable CheckedData
         {
             get { return _checkedData; }
@@ -1110,7 +1110,7 @@ namespace Brisalin.WinForm.Controls
             get
             {
                 // A custom error set through SetCustomerError takes priority over errors from the
-                // child controls. The _hasError flag set by SetError is not read here.
+                // child controls, then the _hasError flag set by SetError.
                 if (_hasCustomerError)
                 {
                     return _hasCustomerError;
@@ -1128,7 +1128,7 @@ namespace Brisalin.WinForm.Controls
                             }
                         }
                     }
-                    return false;
+                    return _hasError;
                 }
             }
         }
@@ -1280,6 +1280,9 @@ namespace Brisalin.WinForm.Controls
             // Setting 0 only changes the stored fallback; while _checkedData still has rows with a
             // key column, the getter parses the key from them.
             this.SearchedPKMember = 0;
+            // The InitValue pair goes too, so SearchedValue and SearchedText no longer return it.
+            _initText = null;
+            _initValue = null;
         }
 
         /// <summary>

@@ -61,6 +61,8 @@ namespace Brisalin.WinForm.Controls.Tests
             range.AutoCheck = DateTimeRangeAutoCheck.None;
             end.Value = D(2, 1);
             Assert.Equal(D(10, 1), begin.Value);
+            range.AutoCheck = DateTimeRangeAutoCheck.OnValidated;
+            Assert.Equal(D(10, 1), end.Value);
         }
 
         [Fact]
@@ -78,6 +80,11 @@ namespace Brisalin.WinForm.Controls.Tests
             Assert.Equal(new DateTime(2024, 5, 1, 15, 0, 0), begin.Value);
             end.Value = new DateTime(2024, 5, 1, 9, 0, 0);
             Assert.Equal(new DateTime(2024, 5, 1, 9, 0, 0), begin.Value);
+
+            range.AutoCheck = DateTimeRangeAutoCheck.None;
+            end.Value = new DateTime(2024, 5, 1, 8, 0, 0);
+            range.AutoCheck = DateTimeRangeAutoCheck.OnValidated;
+            Assert.Equal(new DateTime(2024, 5, 1, 9, 0, 0), end.Value);
         }
 
         /// <summary>
@@ -127,6 +134,11 @@ namespace Brisalin.WinForm.Controls.Tests
             end.Value = TimeSpan.FromHours(22);
             end.Leave();
             Assert.Equal(new TimeSpan(21, 58, 0), begin.Value);
+
+            range.AutoCheck = DateTimeRangeAutoCheck.None;
+            end.Value = TimeSpan.FromHours(20);
+            range.AutoCheck = DateTimeRangeAutoCheck.OnValueChanged;
+            Assert.Equal(new TimeSpan(21, 58, 0), end.Value);
         }
     }
 }

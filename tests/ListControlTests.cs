@@ -195,6 +195,8 @@ namespace Brisalin.WinForm.Controls.Tests
             flag.FlagBoxChecked = FlagCheckBoxChecked.None;
             Assert.Equal(FlagCheckBoxChecked.All, flag.FlagBoxChecked);
             flag.FlagBoxChecked = FlagCheckBoxChecked.Yes;
+            flag.FlagBoxChecked = FlagCheckBoxChecked.No;
+            Assert.Equal(FlagCheckBoxChecked.No, flag.FlagBoxChecked);
             bool doFocus = false;
             flag.BeginAsync(ref doFocus);
             Assert.False(flag.Enabled);

@@ -47,6 +47,11 @@ namespace Brisalin.WinForm.Controls.Tests
             {
                 return new SearchForm();
             }
+
+            public void Fail(ControlErrorCode code)
+            {
+                SetError(true, code);
+            }
         }
 
         private class Search2Box : ScbSearch2Box
@@ -135,6 +140,11 @@ namespace Brisalin.WinForm.Controls.Tests
                 box.Condition.Focus();
                 TestHost.Send(box.Condition, TestHost.WM_KEYDOWN, (int)Keys.Delete);
                 Assert.Equal("", box.Condition.Text);
+                Assert.Null(box.SearchedValue);
+
+                box.Fail(ControlErrorCode.DKC_0004);
+                Assert.True(box.HasError);
+                Assert.Equal(ControlErrorCode.DKC_0004, box.ErrorCode);
 
                 box.MustInput = true;
                 Assert.False(box.ValidateData());

@@ -32,6 +32,7 @@ namespace Brisalin.WinForm.Controls.Tests
             var radio = new RdoRadioButton { Enabled = false };
             var link = new LklLinkLabel();
             var tree = new TvwTreeView();
+            Assert.True(link.AutoSize);
             using (TestHost.Show(check, radio, link, tree))
             {
                 tree.Focus();
@@ -83,10 +84,19 @@ namespace Brisalin.WinForm.Controls.Tests
                 Assert.Equal("Query ▼", ((GroupBox)group).Text);
                 Assert.Equal(210, below.Top);
 
+                group.Height = 300;
+                group.CollapseLinked = false;
+                group.Collapse();
+                Assert.Equal(210, below.Top);
+                below.Top = group.Bottom;
+                group.CollapseLinked = true;
+                group.Expand();
+                Assert.Equal(group.Bottom, below.Top);
+
                 group.GroupBoxCollapsing += (s, e) => e.Cancel = true;
                 group.Collapse();
                 Assert.False(group.Collapsed);
-                Assert.Equal(200, group.Height);
+                Assert.Equal(300, group.Height);
             }
         }
 
