@@ -2086,10 +2086,15 @@ namespace Brisalin.WinForm.Controls
 		{
 			get
 			{
-				// A custom error takes precedence; otherwise the code comes from the inner list.
+				// A custom error takes precedence, then the error ValidateData set; otherwise the
+				// code comes from the inner list.
 				if (_hasCustomerError)
 				{
 					return ControlErrorCode.DKC_C001;
+				}
+				if (_hasError)
+				{
+					return _errorCode;
 				}
 
 				return cklItem.ErrorCode;
@@ -2106,10 +2111,15 @@ namespace Brisalin.WinForm.Controls
 		{
 			get
 			{
-				// As with ErrorCode, the custom message wins over the inner list's message.
+				// As with ErrorCode, the custom message and then ValidateData's own message win over
+				// the inner list's message.
 				if (_hasCustomerError)
 				{
 					return _customerErrorMessage;
+				}
+				if (_hasError)
+				{
+					return _errorMessage;
 				}
 
 				return cklItem.ErrorMessage;

@@ -259,9 +259,12 @@ namespace Brisalin.WinForm.Controls
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             // Runs before the base raises SelectedIndexChanged, so when a blank selection is not
-            // allowed, index -1 is replaced by 0 and handlers see the corrected index.
+            // allowed, index -1 is replaced by 0 and handlers see the corrected index. That nested
+            // change has raised the event and validated already, so it is not raised again here.
             // ValidateData runs last so the error state reflects the final selection.
+            int selectedIndex = SelectedIndex;
             SetDefaultOnCheck();
+            if (SelectedIndex != selectedIndex) return;
             base.OnSelectedIndexChanged(e);
             ValidateData();
         }
@@ -282,6 +285,8 @@ namespace Brisalin.WinForm.Controls
                 case Keys.Down:
                 case Keys.PageUp:
                 case Keys.PageDown:
+                case Keys.Home:
+                case Keys.End:
                 case Keys.Delete:
                 case Keys.Back:
                     e.Handled = true;
@@ -430,11 +435,13 @@ namespace Brisalin.WinForm.Controls
         }
         protected override void WndProc(ref Message m)
         {
-            // Dropping mouse-down and double-click messages keeps a read-only combo from opening
-            // its list or changing selection by mouse.
+            // Dropping mouse-down, double-click and wheel messages keeps a read-only combo from
+            // opening its list or changing selection by mouse; dropping typed characters keeps a
+            // letter from picking the item it starts.
             if (_readOnly)
             {
-                if (m.Msg == Win32WndMessage.WM_LBUTTONDBLCLK || m.Msg == Win32WndMessage.WM_LBUTTONDOWN)
+                if (m.Msg == Win32WndMessage.WM_LBUTTONDBLCLK || m.Msg == Win32WndMessage.WM_LBUTTONDOWN
+                    || m.Msg == Win32WndMessage.WM_MOUSEWHEEL || m.Msg == Win32WndMessage.WM_CHAR)
                 {
                     return;
                 }

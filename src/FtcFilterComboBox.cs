@@ -204,11 +204,13 @@ namespace Brisalin.WinForm.Controls
             // For WM_CHAR, WParam holds the typed character; for WM_KEYDOWN, it holds the key
             // code.
             int keyData = m.WParam.ToInt32();
-            if (!this.ReadOnly && m.Msg == WM_CHAR || m.Msg == WM_KEYDOWN && keyData == (int)Keys.Delete)
+            if (!this.ReadOnly && (m.Msg == WM_CHAR || m.Msg == WM_KEYDOWN && keyData == (int)Keys.Delete))
             {
                 char key = (char)keyData;
+                // Delete comes as WM_KEYDOWN. A typed period comes as WM_CHAR with the same code 46.
+                bool isDelete = m.Msg == WM_KEYDOWN;
                 //排除控制字符,但包括BACKSPACE,DELETE。
-                if (!char.IsControl(key) || key == (char)Keys.Back || key == (char)Keys.Delete)
+                if (!char.IsControl(key) || key == (char)Keys.Back || isDelete)
                 {
                     string filterText = _ftlListBox.FilterText;
                     string inputText=null;
@@ -217,6 +219,7 @@ namespace Brisalin.WinForm.Controls
                         case (char)Keys.Back:
                             break;
                         case (char)Keys.Delete:
+                            if (!isDelete) inputText = key.ToString();
                             break;
                         default:
                             inputText = key.ToString();
@@ -239,7 +242,7 @@ namespace Brisalin.WinForm.Controls
                                 selLen = 1;
                             }
                         }
-                        else if (key == (char)Keys.Delete && selLen == 0 && selStart < text.Length)
+                        else if (isDelete && selLen == 0 && selStart < text.Length)
                         {
                             selLen = 1;
                         }
@@ -249,7 +252,7 @@ namespace Brisalin.WinForm.Controls
                             // Remove any selected text
                             text = text.Remove(selStart, selLen);
 
-                            if (key == (char)Keys.Back || key == (char)Keys.Delete)
+                            if (key == (char)Keys.Back || isDelete)
                             {
                                 // If the result after BACKSPACE or DEL is empty text, pass it through
                                 // to normal processing in order to keep the comobo box empty.
@@ -278,7 +281,14 @@ namespace Brisalin.WinForm.Controls
                     }
                     else
                     {
-                        _ftlListBox.FilterTextBox.SelectedText = inputText;
+                        // Back and Delete with nothing selected take the character before or after
+                        // the caret, as they do in the filter box itself.
+                        TxtTextBox filterBox = _ftlListBox.FilterTextBox;
+                        if (inputText == null && filterBox.SelectionLength == 0 && (isDelete || filterBox.SelectionStart > 0))
+                        {
+                            filterBox.Select(filterBox.SelectionStart - (isDelete ? 0 : 1), 1);
+                        }
+                        filterBox.SelectedText = inputText;
                     }
                     // The message is consumed, so the box's own edit never receives the character.
                     // The typed text stays in the filter box until OK.
@@ -385,11 +395,12 @@ namespace Brisalin.WinForm.Controls
                 return;
             }
             _ftlListBox.FilterText = null;
-            // Unbound items are copied only while the list box is empty. Later changes to Items
-            // need ResetDropDownItems.
-            if (DataSource == null && _ftlListBox.Items.Count == 0)
+            // Unbound items are copied again on each opening, so items added since the last one
+            // are there and the index below stays in range.
+            if (DataSource == null)
             {
                 //将Item项全部显示。
+                _ftlListBox.Items.Clear();
                 foreach (object item in this.Items)
                 {
                     _ftlListBox.Items.Add(item);

@@ -216,7 +216,7 @@ namespace Brisalin.WinForm.Controls
             {
                 // Focus inside the pop-up or its hosted control also counts as focus on this box.
                 if (base.Focused) return true;
-                return _popupDropDown.Focused || _dropDownControl.Focused;
+                return _popupDropDown.Focused || (_dropDownControl != null && _dropDownControl.Focused);
             }
         }
         /// <summary>
@@ -259,7 +259,8 @@ namespace Brisalin.WinForm.Controls
         protected override void OnFontChanged(EventArgs e)
         {
             base.OnFontChanged(e);
-            _dropDownControl.Font = this.Font;
+            // The hosted control may not be assigned yet.
+            if (_dropDownControl != null) _dropDownControl.Font = this.Font;
         }
         /// <summary>
         /// 当 BackColor 的值发生更改时发生。
@@ -268,7 +269,7 @@ namespace Brisalin.WinForm.Controls
         protected override void OnBackColorChanged(EventArgs e)
         {
             base.OnBackColorChanged(e);
-            _dropDownControl.BackColor = this.BackColor;
+            if (_dropDownControl != null) _dropDownControl.BackColor = this.BackColor;
         }
         /// <summary>
         /// 显示下拉列表部分时发生。

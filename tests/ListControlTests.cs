@@ -55,8 +55,15 @@ namespace Brisalin.WinForm.Controls.Tests
         {
             var combo = new CmbComboBox { DisplayMember = "NAME", ValueMember = "CODE", AutoNullData = true };
             var plain = new CmbComboBox { CanClearSelect = true };
-            using (TestHost.Show(combo, plain))
+            var locked = new CmbComboBox { DropDownStyle = ComboBoxStyle.DropDownList, ReadOnly = true };
+            using (TestHost.Show(combo, plain, locked))
             {
+                locked.Items.AddRange(new object[] { "x", "y" });
+                locked.SelectedIndex = 0;
+                TestHost.Send(locked, TestHost.WM_CHAR, 'y');
+                TestHost.Send(locked, 0x020A, unchecked((int)0xFF880000));
+                Assert.Equal(0, locked.SelectedIndex);
+
                 combo.DataSource = TestHost.Fruits();
                 Assert.Equal(4, combo.Items.Count);
                 combo.InitValue("Durian", "D", -2);
@@ -146,6 +153,9 @@ namespace Brisalin.WinForm.Controls.Tests
                 var sizes = new CalCheckAllListBox { CDItemName = "Sizes", MustInput = true };
                 sizes.ValidateData();
                 Assert.Equal("Sizes必须输入。", sizes.ErrorMessage);
+                var named = new CalCheckAllListBox { MustInput = true, CDItemName = "Colours" };
+                named.ValidateData();
+                Assert.Equal("Colours必须输入。", named.ErrorMessage);
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using Xunit;
 
@@ -7,6 +8,10 @@ namespace Brisalin.WinForm.Controls.Tests
     public class PopupComboTests
     {
         private const int WM_LBUTTONDOWN = 0x0201;
+
+        private class BarePopup : PopupComboBox
+        {
+        }
 
         private static void TypeIntoEdit(CmbComboBox combo, string text)
         {
@@ -77,16 +82,36 @@ namespace Brisalin.WinForm.Controls.Tests
             {
                 combo.Items.AddRange(new object[] { "one", "two" });
                 var list = (FtlFilterListBox)combo.DropDownControl;
-                TypeIntoEdit(combo, "xy");
+                TypeIntoEdit(combo, "x.yz\b");
+                Assert.Equal("x.y", list.FilterText);
                 Assert.Equal(0, list.Items.Count);
                 PressKey(list.FilterTextBox, Keys.Enter);
-                Assert.Equal("xy", combo.Text);
+                Assert.Equal("x.y", combo.Text);
 
                 combo.SelectedIndex = 1;
                 TypeIntoEdit(combo, "o");
                 PressKey(list.FilterTextBox, Keys.Escape);
                 Assert.False(list.Visible);
                 Assert.Equal("two", combo.Text);
+
+                combo.Items.Add("three");
+                combo.SelectedIndex = 2;
+                combo.ShowDropDown();
+                Assert.Equal("three", list.SelectedItem);
+            }
+        }
+
+        [Fact]
+        public void PopupBoxTakesFontAndColourBeforeItsControlIsGiven()
+        {
+            var bare = new BarePopup();
+            var other = new TextBox();
+            using (TestHost.Show(other, bare))
+            {
+                other.Focus();
+                bare.Font = new Font(bare.Font.FontFamily, 12);
+                bare.BackColor = Color.Linen;
+                Assert.False(bare.Focused);
             }
         }
     }

@@ -12,6 +12,7 @@ namespace Brisalin.Utilities
         public const int WM_CHAR = 0x0102;
         public const int WM_LBUTTONDOWN = 0x0201;
         public const int WM_LBUTTONDBLCLK = 0x0203;
+        public const int WM_MOUSEWHEEL = 0x020A;
         public const int WM_CUT = 0x0300;
         public const int WM_COPY = 0x0301;
         public const int WM_PASTE = 0x0302;
