@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
+using Brisalin.Utilities;
 
 namespace Brisalin.WinForm.Controls
 {
@@ -661,9 +662,9 @@ namespace Brisalin.WinForm.Controls
                 return;
             }
             // 绘制系统消息事件
-            if (m.Msg == 0x0F ||  // WM_PAINT
-                m.Msg == 0x85 ||  // WM_NCPAINT
-                m.Msg == 0x133    // WM_CTLCOLOREDIT
+            if (m.Msg == Win32WndMessage.WM_PAINT ||
+                m.Msg == Win32WndMessage.WM_NCPAINT ||
+                m.Msg == Win32WndMessage.WM_CTLCOLOREDIT
                 )
             {
                 // The border is drawn after the base has painted, so the base paint cannot cover
@@ -686,7 +687,7 @@ namespace Brisalin.WinForm.Controls
                 // A click on the arrows of an empty control fills it with the current time and
                 // puts the caret on the first field. The click is then consumed, so the arrows do
                 // not step a placeholder date.
-                case 0x201: // WM_LBUTTONDOWN
+                case Win32WndMessage.WM_LBUTTONDOWN:
                     if (this._nullValue)
                     {
                         this.SetDateValueNotNull();

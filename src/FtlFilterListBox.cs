@@ -1172,9 +1172,9 @@ namespace Brisalin.WinForm.Controls
             base.WndProc(ref m);
             switch (m.Msg)
             {
-                case 0xF:
-                case 0x85:
-                case 0x133:
+                case Win32WndMessage.WM_PAINT:
+                case Win32WndMessage.WM_NCPAINT:
+                case Win32WndMessage.WM_CTLCOLOREDIT:
                     BorderColorPaint.WmBorderPaint(this._borderColor, this.Width, this.Height, ref m);
                     break;
             }

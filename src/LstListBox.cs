@@ -197,7 +197,7 @@ namespace Brisalin.WinForm.Controls {
             base.WndProc(ref m);
             // Border painting is redone after the base handles paint, non-client paint and the
             // colour message, so the custom border is drawn on top.
-            if (m.Msg == 0x0F || m.Msg == 0x85 || m.Msg == 0x0133) {
+            if (m.Msg == Win32WndMessage.WM_PAINT || m.Msg == Win32WndMessage.WM_NCPAINT || m.Msg == Win32WndMessage.WM_CTLCOLOREDIT) {
                 BorderColorPaint.WmBorderPaint(_borderColor, Width, Height, ref m);
             }
         }

@@ -834,24 +834,24 @@ namespace Brisalin.WinForm.Controls
             {
                 // WM_PASTE is handled entirely by PasteChars and is never passed to the base, so
                 // the native paste cannot insert unfiltered text.
-                case 0x302://粘贴
+                case Win32WndMessage.WM_PASTE://粘贴
                     PasteChars();
                     return;
                 // WM_CUT puts the selection on the clipboard and deletes it through CutChars. The
                 // message still reaches the base afterward; by then the selection is already
                 // removed.
-                case 0x0300://剪切
+                case Win32WndMessage.WM_CUT://剪切
                     CutChars();
                     break;
                 // WM_CHAR with the character code 24 (Ctrl+X) also runs CutChars before the base
                 // processing.
-                case 0x0102:
+                case Win32WndMessage.WM_CHAR:
                     if (m.WParam.ToInt32() == 24)
                     {
                         CutChars();
                     }
                     break;
-                case 0x0301:
+                case Win32WndMessage.WM_COPY:
                     break;
             }
 
@@ -862,15 +862,15 @@ namespace Brisalin.WinForm.Controls
             {
                 switch (m.Msg)
                 {
-                    case 0x0102:
+                    case Win32WndMessage.WM_CHAR:
                         _isSettingText = false;
                         break;
                 }
             }
 
             // The border is drawn after the base paint so it sits on top: WM_PAINT, WM_NCPAINT and
-            // message 307.
-            if (m.Msg == 0xf || m.Msg == 0x0085 || m.Msg == 307)
+            // WM_CTLCOLOREDIT.
+            if (m.Msg == Win32WndMessage.WM_PAINT || m.Msg == Win32WndMessage.WM_NCPAINT || m.Msg == Win32WndMessage.WM_CTLCOLOREDIT)
             {
                 BorderColorPaint.WmBorderPaint(_borderColor, Width, Height, ref m);
             }
