@@ -127,8 +127,7 @@ namespace Brisalin.WinForm.Controls
             get
             {
                 List<string> items = GetCheckedItemTexts();
-                string result = string.Join(", ", items.ToArray());
-                return result;
+                return string.Join(", ", items.ToArray());
             }
         }
 
@@ -149,8 +148,7 @@ namespace Brisalin.WinForm.Controls
                     if (value == null) texts.Add(null);
                     else texts.Add(value.ToString());
                 }
-                string result = string.Join(",", texts.ToArray());
-                return result;
+                return string.Join(",", texts.ToArray());
             }
         }
 
@@ -250,7 +248,7 @@ namespace Brisalin.WinForm.Controls
         {
             get
             {
-                return (object)base.DataSource;
+                return base.DataSource;
             }
             set
             {

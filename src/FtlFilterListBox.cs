@@ -328,7 +328,7 @@ namespace Brisalin.WinForm.Controls
         /// <summary>
         /// 获取或设置多列显示中列的宽度。
         /// </summary>
-        [Category("ListBox"), Description("获取或设置多列显示中列的宽度。"), DefaultValue((int)0), Localizable(true)]
+        [Category("ListBox"), Description("获取或设置多列显示中列的宽度。"), DefaultValue(0), Localizable(true)]
         public int ColumnWidth
         {
             get { return this.lstItem.ColumnWidth; }
@@ -349,7 +349,7 @@ namespace Brisalin.WinForm.Controls
         /// <summary>
         /// 获取或设置控件的水平滚动条可滚动的宽度。
         /// </summary>
-        [Category("ListBox"), Description("获取或设置控件的水平滚动条可滚动的宽度。"), DefaultValue((int)0), Localizable(true)]
+        [Category("ListBox"), Description("获取或设置控件的水平滚动条可滚动的宽度。"), DefaultValue(0), Localizable(true)]
         public int HorizontalExtent
         {
             get { return this.lstItem.HorizontalExtent; }
@@ -359,7 +359,7 @@ namespace Brisalin.WinForm.Controls
         /// <summary>
         /// 获取或设置一个值，该值指示是否在控件中显示水平滚动条。
         /// </summary>
-        [Category("ListBox"), Description("获取或设置一个值，该值指示是否在控件中显示水平滚动条。"), DefaultValue((bool)false), Localizable(true)]
+        [Category("ListBox"), Description("获取或设置一个值，该值指示是否在控件中显示水平滚动条。"), DefaultValue(false), Localizable(true)]
         public bool HorizontalScrollbar
         {
             get { return this.lstItem.HorizontalScrollbar; }
@@ -369,7 +369,7 @@ namespace Brisalin.WinForm.Controls
         /// <summary>
         /// 获取或设置一个值，该值指示控件是否应调整大小以避免只显示项的局部。
         /// </summary>
-        [Category("ListBox"), Description("获取或设置一个值，该值指示控件是否应调整大小以避免只显示项的局部。"), DefaultValue((bool)true), Localizable(true)]
+        [Category("ListBox"), Description("获取或设置一个值，该值指示控件是否应调整大小以避免只显示项的局部。"), DefaultValue(true), Localizable(true)]
         [RefreshProperties(RefreshProperties.Repaint)]
         public bool IntegralHeight
         {
@@ -380,7 +380,7 @@ namespace Brisalin.WinForm.Controls
         /// <summary>
         /// 获取或设置一个值，该值指示控件是否支持多列。
         /// </summary>
-        [Category("ListBox"), Description("获取或设置一个值，该值指示控件是否支持多列。"), DefaultValue((bool)false)]
+        [Category("ListBox"), Description("获取或设置一个值，该值指示控件是否支持多列。"), DefaultValue(false)]
         public bool MultiColumn
         {
             get { return this.lstItem.MultiColumn; }
@@ -402,7 +402,7 @@ namespace Brisalin.WinForm.Controls
         /// <summary>
         /// 获取或设置一个值，该值指示是否任何时候都显示垂直滚动条。
         /// </summary>
-        [Category("ListBox"), Description("获取或设置一个值，该值指示是否任何时候都显示垂直滚动条。"), DefaultValue((bool)false), Localizable(true)]
+        [Category("ListBox"), Description("获取或设置一个值，该值指示是否任何时候都显示垂直滚动条。"), DefaultValue(false), Localizable(true)]
         public bool ScrollAlwaysVisible
         {
             get { return this.lstItem.ScrollAlwaysVisible; }
@@ -466,7 +466,7 @@ namespace Brisalin.WinForm.Controls
         /// <summary>
         /// 获取或设置一个值，该值指示控件中的项是否按字母顺序排序。
         /// </summary>
-        [Category("ListBox"), Description("获取或设置一个值，该值指示控件中的项是否按字母顺序排序。"), DefaultValue((bool)false)]
+        [Category("ListBox"), Description("获取或设置一个值，该值指示控件中的项是否按字母顺序排序。"), DefaultValue(false)]
         public bool Sorted
         {
             get { return this.lstItem.Sorted; }
@@ -510,7 +510,7 @@ namespace Brisalin.WinForm.Controls
         /// <summary>
         /// 获取或设置一个值，它指示控件在通过使用 CustomTabOffsets 整数数组绘制字符串时是否识别并展开制表符。
         /// </summary>
-        [Category("ListBox"), Description("获取或设置一个值，它指示控件在通过使用 CustomTabOffsets 整数数组绘制字符串时是否识别并展开制表符。"), DefaultValue((bool)false)]
+        [Category("ListBox"), Description("获取或设置一个值，它指示控件在通过使用 CustomTabOffsets 整数数组绘制字符串时是否识别并展开制表符。"), DefaultValue(false)]
         [Browsable(false)]
         public bool UseCustomTabOffsets
         {
@@ -521,7 +521,7 @@ namespace Brisalin.WinForm.Controls
         /// <summary>
         /// 获取或设置一个值，该值指示控件在绘制其字符串时是否可识别和展开制表符。
         /// </summary>
-        [Category("ListBox"), Description("获取或设置一个值，该值指示控件在绘制其字符串时是否可识别和展开制表符。"), DefaultValue((bool)true)]
+        [Category("ListBox"), Description("获取或设置一个值，该值指示控件在绘制其字符串时是否可识别和展开制表符。"), DefaultValue(true)]
         public bool UseTabStops
         {
             get { return this.lstItem.UseTabStops; }
@@ -558,7 +558,7 @@ namespace Brisalin.WinForm.Controls
         [Category("ListBox"), Description("获取或设置控件中项的高度。")]
         [Localizable(true)]
         [RefreshProperties(RefreshProperties.Repaint)]
-        [DefaultValue((int)12)]
+        [DefaultValue(12)]
         public virtual int ItemHeight
         {
             get { return this.lstItem.ItemHeight; }

@@ -114,8 +114,7 @@ namespace Brisalin.WinForm.Controls {
 					}else {
 						// Example: picked rows "A", "B", "C" give "A, B, C". No rows gives an
 						// empty string here, but a value source other than the lookup gives null.
-						string t = string.Join(", ", texts);
-						return t;
+						return string.Join(", ", texts);
 					}
 				}else {
 					return null;

@@ -714,8 +714,7 @@ namespace Brisalin.WinForm.Controls
                 {
                     return string.Empty;
                 }
-                var result = string.Join(",", checkedValues);
-                return result;
+                return string.Join(",", checkedValues);
             }
 
         }
@@ -771,8 +770,7 @@ namespace Brisalin.WinForm.Controls
                 {
                     return string.Empty;
                 }
-                var result = string.Join(",", checkedValues);
-                return result;
+                return string.Join(",", checkedValues);
             }
 
         }
@@ -830,8 +828,7 @@ namespace Brisalin.WinForm.Controls
                 }
                 // Display texts are joined with comma and space, unlike values and keys which use
                 // a bare comma; for example A and B give "A, B".
-                var result = string.Join(", ", checkedValues);
-                return result;
+                return string.Join(", ", checkedValues);
             }
         }
 
